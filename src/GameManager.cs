@@ -164,10 +164,11 @@ public class GameManager : MonoBehaviour {
         currentMap.Update();
 
         // Complete turns true only half a second after the loop closes, while the tiles start to
-        // fall.
-        if(currentMap.Complete())
+        // fall. After the last level the map stays complete, so end keeps this to one run.
+        if(currentMap.Complete() && !end)
         {
             lastMap = currentMap;
+            Utility.SaveMaxLevel(currentLevel);
             // Progress is saved before the bounds check, so after the last level the stored value
             // equals LevelStrings.Count.
             PlayerPrefs.SetInt("Level",currentLevel + 1);

@@ -21,7 +21,7 @@ public class WinPanel : MonoBehaviour
         transform.position = stayPosition;
         show = false;
 
-        BackButton.onClick.AddListener(() => { SceneManager.LoadScene("MenuScene"); });
+        BackButton.onClick.AddListener(() => { SceneManager.LoadScene("Menu"); });
     }
 
     public void Show()

@@ -177,7 +177,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
         public Quaternion localRotation;
-        internal Transform parent;
+        public Transform parent { get; private set; }
         readonly List<Transform> children = new List<Transform>();
 
         internal Transform root => parent == null ? this : parent.root;
