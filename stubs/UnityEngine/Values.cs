@@ -19,8 +19,7 @@ namespace UnityEngine
         /// <summary>The weight is clamped to 0..1, as the engine's is.</summary>
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
-            t = Mathf.Clamp(t, 0, 1);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+            return Vector3.Lerp(a, b, t);
         }
     }
 
