@@ -167,6 +167,11 @@ public class GameManager : MonoBehaviour {
         // fall. After the last level the map stays complete, so end keeps this to one run.
         if(currentMap.Complete() && !end)
         {
+            // A level won within 3 s of the last transition: the map still pending goes now.
+            if (lastMap != null)
+            {
+                lastMap.Destroy();
+            }
             lastMap = currentMap;
             Utility.SaveMaxLevel(currentLevel);
             // Progress is saved before the bounds check, so after the last level the stored value

@@ -62,6 +62,8 @@ public class PenguinBehavior : MonoBehaviour {
             // position is committed only here, so GetPosition reports the origin tile until the
             // hop ends.
             position = newPosition;
+            // The last frame of a wrapping hop can leave the scale below 1.
+            transform.localScale = new Vector3(1, 1, 1);
             if (endTile != null)
             {
                 transform.localPosition = new Vector3(newPosition.x, endTile.transform.localPosition.y, newPosition.y);
@@ -108,8 +110,8 @@ public class PenguinBehavior : MonoBehaviour {
 
     bool JumpOver()
     {
-        // A distance over 1 on either axis means the hop wraps around the grid.
-        return Mathf.Abs(position.x - newPosition.x) > 1 || Mathf.Abs(position.y - newPosition.y)>1;
+        // A landing tile other than the one a step ahead means the hop wraps around the grid.
+        return position + direction != newPosition;
     }
 
     public bool IsFinishedAnimation()

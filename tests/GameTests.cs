@@ -41,6 +41,23 @@ public class GameTests : PlayTest
     }
 
     [Fact]
+    public void ALevelWonSoonAfterTheLastOneLeavesNoOldMapBehind()
+    {
+        Play(0);
+        var firstTile = Tile(0, 0);
+        Do("right", "up", "left", "down");
+        // Held right closes level 2's loop as soon as its tiles land, before level 1's map is gone.
+        for (var frame = 0; frame < 300; frame++)
+        {
+            Input.held.Add(KeyCode.RightArrow);
+            Player.Frame(1 / 60f);
+        }
+        Do("wait 3");
+        Assert.Equal(2, PlayerPrefs.GetInt("Level", -1));
+        Assert.True(firstTile == null);
+    }
+
+    [Fact]
     public void SwipesMoveThePenguin()
     {
         Play(1);
@@ -137,6 +154,23 @@ public class MapRuleTests : PlayTest
         Do("right", "wait 0.1");
         Assert.Equal(new Vector2Int(0, 2), Penguin);
         Assert.Equal(new Vector2Int(1, 0), Tile(2, 2).GetStepTo());
+    }
+
+    [Fact]
+    public void AHopOverTheEdgeOfATwoWideGridWrapsAndEndsAtFullSize()
+    {
+        Play(0);
+        var penguin = Object.FindObjectOfType<PenguinBehavior>().transform;
+        var farthest = 0f;
+        Input.held.Add(KeyCode.LeftArrow);
+        for (var frame = 0; frame < 30; frame++)
+        {
+            Player.Frame(1 / 60f);
+            farthest = System.Math.Min(farthest, penguin.localPosition.x);
+        }
+        Assert.Equal(new Vector2Int(1, 0), Penguin);
+        Assert.Equal(-0.5f, farthest, 0.05f);
+        Assert.Equal(1f, penguin.localScale.x);
     }
 
     [Fact]
