@@ -102,7 +102,7 @@ public class PenguinBehavior : MonoBehaviour {
         
 
         // The arc height peaks at 0.5 at mid-hop.
-        var jumpDown = Mathf.Sin(normalizedAnimation * 3.1415927f) * 0.5f;
+        var jumpDown = Mathf.Sin(normalizedAnimation * Mathf.PI) * 0.5f;
         
         transform.localPosition = new Vector3(jump.x, jumpDown, jump.y);
         transform.rotation = Quaternion.LookRotation(new Vector3(direction.x, jumpDown, direction.y));
