@@ -9,7 +9,7 @@ public class WinPanel : MonoBehaviour
     private float deltaTime;
     private bool show;
 
-    public UnityEngine.UI.Button BackButton;
+    public Button BackButton;
 
     void Start()
     {
